@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class back : MonoBehaviour
+{
+    public void BtnBack()
+    {
+        SceneManager.LoadScene("main");
+    }
+}

@@ -1,0 +1,82 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class referal_hist : MonoBehaviour
+{
+    public GameObject prefabButton;
+    public RectTransform mRect;
+    private string response;
+
+
+    [SerializeField]
+    public GameObject pop_up;
+    [SerializeField]
+    public GameObject pop_msg;
+    [SerializeField]
+    public GameObject pop_cross_btn;
+    private database Database;
+    void Awake()
+    {
+        Database = FindObjectOfType<database>();
+    }
+    void Start()
+    {
+        pop_up.SetActive(false);
+        database.scene = "refer_history";
+        StartCoroutine(Database.net_refer_history(config.ReferHist_Url, data));
+    }
+
+    public void data()
+    {
+        if (config.hisData.valid == "1")
+        {
+            if (int.Parse(config.hisData.total) == 0)
+            {
+                pop_up.SetActive(true);
+                pop_msg.GetComponent<Text>().text = "No Refer History Available";
+                prefabButton.SetActive(false);
+            }
+            if (int.Parse(config.hisData.total) >= 1)
+            {
+                
+                    prefabButton.transform.GetChild(1).GetComponent<Text>().text = config.referHisList[0].bonus_coin;
+                    prefabButton.transform.GetChild(2).GetComponent<Text>().text = config.referHisList[0].status;
+            }
+
+            if (int.Parse(config.hisData.total) > 1)
+            {
+                for (int i = 1; i <= int.Parse(config.hisData.total) - 1; i++)
+                {
+
+                    mRect.sizeDelta = new Vector2(mRect.sizeDelta.x, mRect.sizeDelta.y + 185);
+
+                    GameObject newButton = Instantiate(prefabButton) as GameObject;
+                    newButton.transform.SetParent(mRect, true);
+                    newButton.transform.localScale = new Vector3(1, 1, 1);
+
+                    newButton.transform.GetChild(1).GetComponent<Text>().text = config.referHisList[i].bonus_coin;
+                    newButton.transform.GetChild(2).GetComponent<Text>().text = config.referHisList[i].status;
+
+                }
+            }
+        }
+        else
+        {
+            prefabButton.SetActive(false);
+            pop_up.SetActive(true);
+
+            pop_msg.GetComponent<Text>().text = config.hisData.message;
+
+        }
+    }
+    public void back()
+    {
+        SceneManager.LoadScene("main");
+    }
+    public void btn_pop_up_close()
+    {
+        pop_up.SetActive(false);
+        SceneManager.LoadScene("refer&earn");
+    }
+}

@@ -1,0 +1,62 @@
+using UnityEngine;
+
+// setting_sound object
+public class setting_sound : MonoBehaviour
+{
+	public GameObject on_music;
+	public GameObject off_music;
+	public GameObject on_sound;
+	public GameObject off_sound;
+
+	private void Start()
+	{
+		if (GameplayData.sound == "1")
+		{
+			sound.sound_b = true;
+			on_sound.SetActive(value: true);
+			off_sound.SetActive(value: false);
+		}
+		else
+		{
+			sound.sound_b = false;
+			on_sound.SetActive(value: false);
+			off_sound.SetActive(value: true);
+		}
+	}
+
+	public void sound_control()
+	{
+		if (GameplayData.sound == "1")
+		{
+			sound.sound_b = false;
+			GameplayData.sound = "0";
+			on_sound.SetActive(value: false);
+			off_sound.SetActive(value: true);
+		}
+		else
+		{
+			sound.sound_b = true;
+			GameplayData.sound = "1";
+			on_sound.SetActive(value: true);
+			off_sound.SetActive(value: false);
+		}
+	}
+
+	public void music_control()
+	{
+		if (GameplayData.music == "1")
+		{
+			sound.music_b = false;
+			GameplayData.music = "0";
+			on_music.SetActive(value: false);
+			off_music.SetActive(value: true);
+		}
+		else
+		{
+			sound.music_b = true;
+			GameplayData.music = "1";
+			on_music.SetActive(value: true);
+			off_music.SetActive(value: false);
+		}
+	}
+}
