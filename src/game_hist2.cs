@@ -23,7 +23,7 @@ public class game_hist2 : MonoBehaviour
     {
         pop_up.SetActive(false);
 
-        database.scene = "2player_history";
+        database.scene = "game_hist";
         StartCoroutine(Database.net_game_history(config.History_Url, data));
     }
 
