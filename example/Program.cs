@@ -206,9 +206,10 @@ public class Host
                 GameObject prefab = (GameObject)row.GetValue(script);
                 RectTransform list = (RectTransform)script.GetType().GetField("mRect").GetValue(script);
                 IEnumerable<Transform> rows = Enumerable.Range(0, list.childCount).Select(list.GetChild);
-                foreach (Transform r in (prefab.activeSelf ? new[] { prefab.transform } : new Transform[0]).Concat(rows))
+                foreach (string cells in (prefab.activeSelf ? new[] { prefab.transform } : new Transform[0]).Concat(rows)
+                    .Select(r => string.Join(" | ", Enumerable.Range(0, r.childCount).Select(i => r.GetChild(i).GetComponent<Text>().text).Where(t => t != ""))).Where(c => c != ""))
                 {
-                    Console.WriteLine("row: " + string.Join(" | ", Enumerable.Range(0, r.childCount).Select(i => r.GetChild(i).GetComponent<Text>().text).Where(t => t != "")));
+                    Console.WriteLine("row: " + cells);
                 }
             }
         }
