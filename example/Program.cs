@@ -93,9 +93,12 @@ public class Host
             GameObject gameObject = new GameObject(name);
             gameObject.AddComponent<Text>();
             gameObject.SetActive(name == "prefabButton");
-            for (int i = 0; name == "prefabButton" && i < 5; i++)
+            if (name == "prefabButton")
             {
-                new GameObject("column" + i).AddComponent<Text>().transform.SetParent(gameObject.transform);
+                for (int i = 0; i < 5; i++)
+                {
+                    new GameObject("column" + i).AddComponent<Text>().transform.SetParent(gameObject.transform);
+                }
             }
             return gameObject;
         }

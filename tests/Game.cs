@@ -15,7 +15,7 @@ public class Game
     public static readonly string Server = "http://127.0.0.1:" + FreePort() + "/";
     static readonly string prefs = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.json");
     static int players;
-    readonly Host host;
+    Host host;
     public string Start, Main, Phone;
 
     static Game()
@@ -33,10 +33,9 @@ public class Game
         }
         Start = Capture(() =>
         {
-            Host started = new Host();
-            started.Show();
-            return started;
-        }, out host);
+            host = new Host();
+            host.Show();
+        });
     }
 
     public static int FreePort()
@@ -48,14 +47,14 @@ public class Game
         return port;
     }
 
-    static string Capture<T>(Func<T> run, out T result)
+    string Capture(Action run)
     {
         TextWriter console = Console.Out;
         StringWriter output = new StringWriter();
         Console.SetOut(output);
         try
         {
-            result = run();
+            run();
         }
         finally
         {
@@ -67,14 +66,7 @@ public class Game
     // Runs the commands as typed at the start; returns all that they printed.
     public string Do(params string[] commands)
     {
-        return Capture(() =>
-        {
-            foreach (string command in commands)
-            {
-                host.Command(command);
-            }
-            return 0;
-        }, out _);
+        return Capture(() => Array.ForEach(commands, c => host.Command(c)));
     }
 
     // Loads a scene as a script's LoadScene would, and shows it.
