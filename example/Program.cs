@@ -133,7 +133,8 @@ public class Host
                 PlayerLoop.Press(KeyCode.Escape);
                 break;
             case "wait":
-                for (int i = 0; i < float.Parse(words[1]) * 60; i++)
+                float frames = float.Parse(words[1]) * 60;
+                for (int i = 0; i < frames; i++)
                 {
                     PlayerLoop.Frame();
                 }
@@ -153,16 +154,16 @@ public class Host
     void Click(string name)
     {
         string[] parts = name.Split('.');
-        List<MonoBehaviour> targets = scripts.Where(s => (parts.Length == 1 || s.GetType().Name == parts[0])
-            && s.GetType().GetMethod(parts.Last(), Type.EmptyTypes) != null).ToList();
+        List<(MonoBehaviour script, MethodInfo method)> targets = scripts.Where(s => parts.Length == 1 || s.GetType().Name == parts[0])
+            .Select(s => (script: s, method: s.GetType().GetMethod(parts.Last(), Type.EmptyTypes))).Where(t => t.method != null).ToList();
         if (targets.Count != 1)
         {
-            Console.WriteLine(targets.Count == 0 ? "no button " + name : "which one: " + string.Join(", ", targets.Select(s => s.GetType().Name + "." + name)));
+            Console.WriteLine(targets.Count == 0 ? "no button " + name : "which one: " + string.Join(", ", targets.Select(t => t.script.GetType().Name + "." + name)));
             return;
         }
         try
         {
-            targets[0].GetType().GetMethod(parts.Last(), Type.EmptyTypes).Invoke(targets[0], null);
+            targets[0].method.Invoke(targets[0].script, null);
         }
         catch (TargetInvocationException e)
         {

@@ -48,7 +48,7 @@ namespace UnityEngine
             keyDown = KeyCode.None;
             foreach (Coroutine routine in routines.ToArray())
             {
-                if (routines.Contains(routine) && Ready(routine))
+                if (Ready(routine))
                 {
                     Advance(routine);
                 }
