@@ -1,7 +1,8 @@
 // The start: does Unity's part for the game's scripts. It builds each scene from its scripts, loads
 // "first_page", then reads commands from standard input and prints what a player would see:
-//   type FIELD TEXT           types into the InputField of that name
-//   click METHOD              taps the button bound to that public method (click script.METHOD where two scripts have it)
+//   type FIELD TEXT           types into the InputField of that name, unless it is read-only
+//   click METHOD              taps the button bound to that public method (click script.METHOD where two scripts have it),
+//                             unless that button is disabled
 //   escape                    presses Escape for one frame
 //   wait SECONDS              lets the clock run
 //   quit
@@ -36,6 +37,13 @@ public class Host
         ["bet select"] = new[] { typeof(coin_set), typeof(test), typeof(vs_details), typeof(name_list), typeof(database) },
         ["PlayScene"] = new[] { typeof(MapLoader), typeof(Opponent_score), typeof(Win), typeof(sound) },
         ["result"] = new[] { typeof(result), typeof(database) },
+    };
+
+    // The buttons that a script disables, by the method each is bound to in its scene.
+    static readonly Dictionary<string, string> Buttons = new Dictionary<string, string>
+    {
+        ["coin_set.plus"] = "add",
+        ["coin_set.minus"] = "minusb",
     };
 
     readonly List<MonoBehaviour> scripts = new List<MonoBehaviour>();
@@ -122,7 +130,13 @@ public class Host
                 {
                     foreach (FieldInfo field in Fields(script).Where(f => f.Name == words[1] && f.FieldType == typeof(InputField)))
                     {
-                        ((InputField)field.GetValue(script)).text = words.Length > 2 ? words[2] : "";
+                        InputField input = (InputField)field.GetValue(script);
+                        if (input.readOnly)
+                        {
+                            Console.WriteLine(script.GetType().Name + "." + field.Name + " is read-only");
+                            continue;
+                        }
+                        input.text = words.Length > 2 ? words[2] : "";
                     }
                 }
                 break;
@@ -159,6 +173,12 @@ public class Host
         if (targets.Count != 1)
         {
             Console.WriteLine(targets.Count == 0 ? "no button " + name : "which one: " + string.Join(", ", targets.Select(t => t.script.GetType().Name + "." + name)));
+            return;
+        }
+        if (Buttons.TryGetValue(targets[0].script.GetType().Name + "." + targets[0].method.Name, out string button)
+            && !((Button)targets[0].script.GetType().GetField(button).GetValue(targets[0].script)).enabled)
+        {
+            Console.WriteLine(targets[0].script.GetType().Name + "." + button + " is disabled");
             return;
         }
         try

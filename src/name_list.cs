@@ -110,7 +110,7 @@ public class name_list : MonoBehaviour
 		nam_listt[99] = "Aviroop";
 		nam_listt[100] = "Mridul";
 		nam_listt[101] = "Adhira";
-		nam_listt[101] = "Advith";
+		nam_listt[199] = "Advith";
 		nam_listt[102] = "Bhavyesh";
 		nam_listt[103] = "Dhruvan";
 		nam_listt[104] = "Jaganath";

@@ -89,10 +89,11 @@ public class JobsTest
         string profile = player.Do("click profile");
         Assert.Contains("user.mobile: " + player.Phone, profile);
         Assert.Contains("user.code: CC" + config.user_data.user_id, profile);
+        Assert.Contains("user.UserName: Player", player.Do("type UserName Asha K"));
         Assert.Contains("user.pop_text: Profile Updated", player.Do("click edit", "type UserName New Name", "click save"));
         Assert.Contains("user.UserName: New Name", player.Do("click cross_pop"));
         Assert.Contains("user.UserName: New Name", Game.LogIn(player.Phone).Do("click profile"));
-        Assert.Contains("user.pop_text: All Fields are Required", player.Do("type email", "click save"));
+        Assert.Contains("user.pop_text: All Fields are Required", player.Do("click edit", "type email", "click save"));
     }
 
     [Fact]
@@ -195,6 +196,7 @@ public class JobsTest
         Assert.Contains("coin_set.coin: 0", free);
         Assert.Contains("coin_set.add: disabled", free);
         Assert.Contains("coin_set.minusb: disabled", free);
+        Assert.Contains("coin_set.coin: 0", game.Do("click plus"));
         Assert.Equal((60, "Free", 0), (GameplayData.GameTime, GameplayData.GameType, GameplayData.GameCoin));
     }
 
@@ -206,6 +208,7 @@ public class JobsTest
         string vs = player.Do("click BtnPopCross", "click Btn30sec", "click plus", "click plus", "click plus", "click BtnPlay");
         Assert.Contains("vs_details.PlayerName: Player", vs);
         Assert.Contains("shown: test.VsPreFab", vs);
+        Assert.All(name_list.nam_listt.Take(300), Assert.NotNull);
         Assert.Equal(("0", "50"), (config.user_data.bonus_coin, config.user_data.special_coin));
         Assert.DoesNotContain("[PlayScene]", player.Do("wait 9.9"));
         Assert.Contains("[PlayScene]", player.Do("wait 0.1"));
