@@ -175,15 +175,16 @@ public class Host
             Console.WriteLine(targets.Count == 0 ? "no button " + name : "which one: " + string.Join(", ", targets.Select(t => t.script.GetType().Name + "." + name)));
             return;
         }
-        if (Buttons.TryGetValue(targets[0].script.GetType().Name + "." + targets[0].method.Name, out string button)
-            && !((Button)targets[0].script.GetType().GetField(button).GetValue(targets[0].script)).enabled)
+        (MonoBehaviour script, MethodInfo method) = targets[0];
+        string scriptName = script.GetType().Name;
+        if (Buttons.TryGetValue(scriptName + "." + method.Name, out string button) && !((Button)script.GetType().GetField(button).GetValue(script)).enabled)
         {
-            Console.WriteLine(targets[0].script.GetType().Name + "." + button + " is disabled");
+            Console.WriteLine(scriptName + "." + button + " is disabled");
             return;
         }
         try
         {
-            targets[0].method.Invoke(targets[0].script, null);
+            method.Invoke(script, null);
         }
         catch (TargetInvocationException e)
         {
