@@ -164,7 +164,7 @@ public class coin_out : MonoBehaviour
             rng.GetBytes(bytes);
             otp = 11111 + (int)(System.BitConverter.ToUInt32(bytes, 0) % 88888u);
         }
-        string url = "sms.smsinsta.in/http-api.php?username=SMS_USERNAME&password=SMS_PASSWORD&senderid=SMSOTP&route=3&number=" + config.user_data.mobile + "&message=Ludo+House+Withdrawal+One+Time+Password(OTP)+is-" + otp + "+Dont%27t+share+Your+to+anyone.";
+        string url = "sms.smsinsta.in/http-api.php?username=SMS_USERNAME&password=SMS_PASSWORD&senderid=SMSOTP&route=3&number=" + System.Uri.EscapeDataString(config.user_data.mobile) + "&message=Ludo+House+Withdrawal+One+Time+Password(OTP)+is-" + otp + "+Dont%27t+share+Your+to+anyone.";
         database.scene = "coin_out";
         StartCoroutine(Database.sendOtp(url,data1 ));
     }

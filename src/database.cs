@@ -554,10 +554,6 @@ public class database : MonoBehaviour
                     pop_up.SetActive(true);
                     pop_msg.GetComponent<Text>().text = "Network Error";
                 }
-
-                Dolast();
-
-                loading.SetActive(false);
             }
         }
     }
@@ -711,7 +707,9 @@ public class database : MonoBehaviour
 
             if (www.isNetworkError || www.isHttpError)
             {
-                pop_up.SetActive(false);
+                loading.SetActive(false);
+                pop_up.SetActive(true);
+                pop_msg.text = "Check Your Internet Connection";
                 Debug.Log(www.error);
 
             }

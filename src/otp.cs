@@ -58,7 +58,7 @@ public class otp : MonoBehaviour
 		}
 		else
 		{
-			url = "203.0.113.10/domestic/sendsms/bulksms.php?username=SMS_USERNAME&password=SMS_PASSWORD&type=TEXT&sender=SENDER_ID&mobile=" + mobile.text + "&message=Candy+Club+One+Time+Password(OTP)+is-" + opt + "+Dont%27t+share+Your+to+anyone.";
+			url = "203.0.113.10/domestic/sendsms/bulksms.php?username=SMS_USERNAME&password=SMS_PASSWORD&type=TEXT&sender=SENDER_ID&mobile=" + Uri.EscapeDataString(mobile.text) + "&message=Candy+Club+One+Time+Password(OTP)+is-" + opt + "+Dont%27t+share+Your+to+anyone.";
 
 			// Implemented Database Call
 			database.scene = "reset_password";

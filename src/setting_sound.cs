@@ -22,6 +22,18 @@ public class setting_sound : MonoBehaviour
 			on_sound.SetActive(value: false);
 			off_sound.SetActive(value: true);
 		}
+		if (GameplayData.music == "1")
+		{
+			sound.music_b = true;
+			on_music.SetActive(value: true);
+			off_music.SetActive(value: false);
+		}
+		else
+		{
+			sound.music_b = false;
+			on_music.SetActive(value: false);
+			off_music.SetActive(value: true);
+		}
 	}
 
 	public void sound_control()

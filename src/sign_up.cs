@@ -50,7 +50,7 @@ public class sign_up : MonoBehaviour
     public void registeradd()
     {
 
-        if (nametxt.text == "" || password.text == "" || confirm_password.text == "" || email.text == "")
+        if (nametxt.text == "" || mobile.text == "" || password.text == "" || confirm_password.text == "" || email.text == "")
         {
             pop.SetActive(true);
             pop_text.text = "All Fields are Required";

@@ -133,8 +133,8 @@ public class sound : MonoBehaviour
 		if (sound_b)
 		{
 			AudioSource.PlayOneShot(clik);
-			Call_Vibrate();
 		}
+		Call_Vibrate();
 	}
 
 	public void TimeLast()

@@ -35,6 +35,9 @@ public class test : MonoBehaviour
         if(GameplayData.GameType == "Prize") {
             if(int.Parse(config.user_data.special_coin) + int.Parse(config.user_data.bonus_coin) >= GameplayData.GameCoin) {
                 
+                // deduct from the coins the server has confirmed, so a second tap before its reply doesn't deduct twice
+                remain_special_coin = int.Parse(config.user_data.special_coin);
+                remain_bonus_coin = int.Parse(config.user_data.bonus_coin);
                 if(int.Parse(config.user_data.bonus_coin) > 0) {
                     if(remain_bonus_coin >= GameplayData.GameCoin) {
                         remain_bonus_coin -= GameplayData.GameCoin;

@@ -76,10 +76,11 @@ public class Game
         return Do("wait 0");
     }
 
-    // A new player, signed up through the sign_up scene with the referral code given, then logged in by phone: on main.
+    // A new player, signed up through the sign_up scene with a phone in international form and the referral code given,
+    // then logged in by phone: on main.
     public static Game NewPlayer(string referral = "")
     {
-        string phone = "9" + Interlocked.Increment(ref players).ToString("D9");
+        string phone = "+91" + Interlocked.Increment(ref players).ToString("D9");
         new Game().Do("click sign_up", "type nametxt Player" + players, "type mobile " + phone, "type password pw", "type confirm_password pw",
             "type email p" + players + "@example.com", "type refer_code " + referral, "click registeradd", "click cross_pop");
         return LogIn(phone);

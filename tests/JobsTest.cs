@@ -32,6 +32,16 @@ public class JobsTest
         Assert.Contains("[main]", Game.LogIn(id).Main);
         Assert.Equal(1, PlayerPrefs.GetInt("login", 0));
         Assert.Equal(player.Phone, PlayerPrefs.GetString("phone"));
+        config.Gamedata_Url = config.base_url + "bulksms.php";
+        try
+        {
+            Assert.EndsWith("database.pop_msg: Network Error" + Environment.NewLine + "shown: database.pop_up" + Environment.NewLine,
+                Game.LogIn(id).Main);
+        }
+        finally
+        {
+            config.Gamedata_Url = config.base_url + "dynamicdata.php";
+        }
     }
 
     [Fact]
@@ -215,6 +225,13 @@ public class JobsTest
         Assert.Contains("coin_details.win_coin: 50", Game.LogIn(player.Phone).Main);
         player.Do("click BtnFree", "click BtnPlay", "wait 10");
         Assert.Equal(("0", "50"), (config.user_data.bonus_coin, config.user_data.special_coin));
+        Game again = Game.LogIn(player.Phone);
+        again.Do("click Btn30sec");
+        test play = UnityEngine.Object.FindObjectOfType<test>();
+        play.BtnPlay();
+        play.BtnPlay();
+        again.Do("wait 0");
+        Assert.Equal(("0", "30"), (config.user_data.bonus_coin, config.user_data.special_coin));
     }
 
     [Fact]
@@ -323,6 +340,7 @@ public class JobsTest
             Game game = new Game();
             Assert.Contains("database.pop_msg: Check Your Internet Connection", game.Do("type username a", "type password b", "click login_btn"));
             Assert.StartsWith("[login]", game.Do("click database.btn_pop_up_close"));
+            Assert.Matches(@"database.pop_msg: Check Your Internet Connection\s+shown: .*database.pop_up", game.Load("main"));
         }
         finally
         {
