@@ -32,7 +32,7 @@ public class JobsTest
         Assert.Contains("[main]", Game.LogIn(id).Main);
         Assert.Equal(1, PlayerPrefs.GetInt("login", 0));
         Assert.Equal(player.Phone, PlayerPrefs.GetString("phone"));
-        config.Gamedata_Url = config.base_url + "bulksms.php";
+        config.Gamedata_Url = config.base_url + "bulksms.php"; // game data that doesn't parse: the SMS gateway answers "OK"
         try
         {
             Assert.EndsWith("database.pop_msg: Network Error" + Environment.NewLine + "shown: database.pop_up" + Environment.NewLine,
@@ -229,7 +229,7 @@ public class JobsTest
         again.Do("click Btn30sec");
         test play = UnityEngine.Object.FindObjectOfType<test>();
         play.BtnPlay();
-        play.BtnPlay();
+        play.BtnPlay(); // a second tap before the server's reply
         again.Do("wait 0");
         Assert.Equal(("0", "30"), (config.user_data.bonus_coin, config.user_data.special_coin));
     }
