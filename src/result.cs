@@ -51,8 +51,8 @@ public class result : MonoBehaviour
 		SpecialCoin = int.Parse(config.user_data.special_coin);
 		BonusCoin = int.Parse(config.user_data.bonus_coin);
 		BotScore = MapLoader.OPscore;
-		Win.SetActive(value: false);
-		Lose.SetActive(value: false);
+		Win.SetActive(false);
+		Lose.SetActive(false);
 		show_result();
 	}
 
@@ -61,14 +61,14 @@ public class result : MonoBehaviour
 		if (MapLoader.score > BotScore)
 		{
 			WinText.text = "You Win:";
-			Win.SetActive(value: true);
+			Win.SetActive(true);
 			WinSpecialCoin = int.Parse(WinAmount.text) + SpecialCoin;
 			Status = 1;
 		}
 		else
 		{
 			WinText.text = "You Lose:";
-			Lose.SetActive(value: true);
+			Lose.SetActive(true);
 			WinSpecialCoin = SpecialCoin;
 			Status = 0;
 		}

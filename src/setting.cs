@@ -8,12 +8,12 @@ public class setting : MonoBehaviour
 
 	public void show()
 	{
-		setting_pop.SetActive(value: true);
+		setting_pop.SetActive(true);
 	}
 
 	public void hide()
 	{
-		setting_pop.SetActive(value: false);
+		setting_pop.SetActive(false);
 	}
 
 	public void privacy()

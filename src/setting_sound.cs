@@ -13,26 +13,26 @@ public class setting_sound : MonoBehaviour
 		if (GameplayData.sound == "1")
 		{
 			sound.sound_b = true;
-			on_sound.SetActive(value: true);
-			off_sound.SetActive(value: false);
+			on_sound.SetActive(true);
+			off_sound.SetActive(false);
 		}
 		else
 		{
 			sound.sound_b = false;
-			on_sound.SetActive(value: false);
-			off_sound.SetActive(value: true);
+			on_sound.SetActive(false);
+			off_sound.SetActive(true);
 		}
 		if (GameplayData.music == "1")
 		{
 			sound.music_b = true;
-			on_music.SetActive(value: true);
-			off_music.SetActive(value: false);
+			on_music.SetActive(true);
+			off_music.SetActive(false);
 		}
 		else
 		{
 			sound.music_b = false;
-			on_music.SetActive(value: false);
-			off_music.SetActive(value: true);
+			on_music.SetActive(false);
+			off_music.SetActive(true);
 		}
 	}
 
@@ -42,15 +42,15 @@ public class setting_sound : MonoBehaviour
 		{
 			sound.sound_b = false;
 			GameplayData.sound = "0";
-			on_sound.SetActive(value: false);
-			off_sound.SetActive(value: true);
+			on_sound.SetActive(false);
+			off_sound.SetActive(true);
 		}
 		else
 		{
 			sound.sound_b = true;
 			GameplayData.sound = "1";
-			on_sound.SetActive(value: true);
-			off_sound.SetActive(value: false);
+			on_sound.SetActive(true);
+			off_sound.SetActive(false);
 		}
 	}
 
@@ -60,15 +60,15 @@ public class setting_sound : MonoBehaviour
 		{
 			sound.music_b = false;
 			GameplayData.music = "0";
-			on_music.SetActive(value: false);
-			off_music.SetActive(value: true);
+			on_music.SetActive(false);
+			off_music.SetActive(true);
 		}
 		else
 		{
 			sound.music_b = true;
 			GameplayData.music = "1";
-			on_music.SetActive(value: true);
-			off_music.SetActive(value: false);
+			on_music.SetActive(true);
+			off_music.SetActive(false);
 		}
 	}
 }

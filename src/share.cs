@@ -34,12 +34,12 @@ public class share : MonoBehaviour
 		{
 			AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
 			AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
-			intentObject.Call<AndroidJavaObject>("setAction", new object[1] { intentClass.GetStatic<string>("ACTION_SEND") });
-			intentObject.Call<AndroidJavaObject>("setType", new object[1] { "text/plain" });
+			intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
+			intentObject.Call<AndroidJavaObject>("setType", "text/plain");
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subject);
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), message);
 			AndroidJavaObject unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-			AndroidJavaObject chooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", new object[2] { intentObject, "Share your high score" });
+			AndroidJavaObject chooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, "Share your high score");
 			unity.Call("startActivity", chooser);
 		}
 		yield return new WaitUntil(() => isFocus);

@@ -27,7 +27,7 @@ public class user : MonoBehaviour
 
 	private void Start()
 	{
-		pop.SetActive(value: false);
+		pop.SetActive(false);
 		UserName.readOnly = true;
 		email.readOnly = true;
 		mobile.readOnly = true;
@@ -40,7 +40,7 @@ public class user : MonoBehaviour
 
 	public void cross_pop()
 	{
-		pop.SetActive(value: false);
+		pop.SetActive(false);
 		SceneManager.LoadScene("user");
 	}
 
@@ -64,7 +64,7 @@ public class user : MonoBehaviour
 	{
 		if (UserName.text == "" || email.text == "" || mobile.text == "")
 		{
-			pop.SetActive(value: true);
+			pop.SetActive(true);
 			pop_text.text = "All Fields are Required";
 		}
 		else
@@ -83,19 +83,19 @@ public class user : MonoBehaviour
 			config.user_data.user_name = UserName.text;
 			config.user_data.email = email.text;
 			config.user_data.mobile = mobile.text;
-			pop.SetActive(value: true);
+			pop.SetActive(true);
 			pop_text.text = config.serverRespose.message;
 			Debug.Log("error1");
 		}
 		else if (config.serverRespose.valid == "0")
 		{
-			pop.SetActive(value: true);
+			pop.SetActive(true);
 			pop_text.text = config.serverRespose.message;
 			Debug.Log("error2");
 		}
 		else
 		{
-			pop.SetActive(value: true);
+			pop.SetActive(true);
 			pop_text.text = "Failed: Try again later";
 		}
 	}

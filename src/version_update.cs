@@ -21,7 +21,7 @@ public class version_update : MonoBehaviour
 
 	private void Start()
 	{
-		pop.SetActive(value: false);
+		pop.SetActive(false);
 		version = int.Parse(Application.version);
 		
 		// Implemented Database Call
