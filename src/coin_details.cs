@@ -41,7 +41,7 @@ public class coin_details : MonoBehaviour
             config.user_data.bonus_coin = "0";
             config.user_data.special_coin = "0";
             pop.SetActive(true);
-            pop_text.GetComponent<Text>().text = config.coinDetails.message;
+            pop_text.text = config.coinDetails.message;
         }
     }
     public void profile()

@@ -76,7 +76,7 @@ public class coin_out : MonoBehaviour
         else
         {
 
-            int coin_v = int.Parse(coin.text.ToString());
+            int coin_v = int.Parse(coin.text);
             if (int.Parse(config.user_data.special_coin) < coin_v)
             {
 
@@ -111,7 +111,7 @@ public class coin_out : MonoBehaviour
         else
         {
 
-            int coin_v = int.Parse(coin.text.ToString());
+            int coin_v = int.Parse(coin.text);
             if (int.Parse(config.user_data.special_coin) < coin_v)
             {
 

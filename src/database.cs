@@ -48,7 +48,7 @@ public class database : MonoBehaviour
             {
                 loading.SetActive(false);
                 pop_up.SetActive(true);
-                pop_msg.GetComponent<Text>().text = "Check Your Internet Connection";
+                pop_msg.text = "Check Your Internet Connection";
             }
             else
             {
@@ -67,7 +67,7 @@ public class database : MonoBehaviour
                 {
                     loading.SetActive(false);
                     pop_up.SetActive(true);
-                    pop_msg.GetComponent<Text>().text = "Network Error";
+                    pop_msg.text = "Network Error";
                 }
             }
         }
@@ -88,7 +88,7 @@ public class database : MonoBehaviour
             {
                 loading.SetActive(false);
                 pop_up.SetActive(true);
-                pop_msg.GetComponent<Text>().text = "Check Your Internet Connection";
+                pop_msg.text = "Check Your Internet Connection";
             }
             else
             {
@@ -106,7 +106,7 @@ public class database : MonoBehaviour
                 {
                     loading.SetActive(false);
                     pop_up.SetActive(true);
-                    pop_msg.GetComponent<Text>().text = "Network Error";
+                    pop_msg.text = "Network Error";
                 }
             }
         }
@@ -130,7 +130,7 @@ public class database : MonoBehaviour
             {
                 loading.SetActive(false);
                 pop_up.SetActive(true);
-                pop_msg.GetComponent<Text>().text = "Check Your Internet Connection";
+                pop_msg.text = "Check Your Internet Connection";
             }
             else
             {
@@ -148,7 +148,7 @@ public class database : MonoBehaviour
                 {
                     loading.SetActive(false);
                     pop_up.SetActive(true);
-                    pop_msg.GetComponent<Text>().text = "Network Error";
+                    pop_msg.text = "Network Error";
                 }
             }
         }
@@ -171,7 +171,7 @@ public class database : MonoBehaviour
             {
                 loading.SetActive(false);
                 pop_up.SetActive(true);
-                pop_msg.GetComponent<Text>().text = "Check Your Internet Connection";
+                pop_msg.text = "Check Your Internet Connection";
             }
             else
             {
@@ -190,7 +190,7 @@ public class database : MonoBehaviour
                 {
                     loading.SetActive(false);
                     pop_up.SetActive(true);
-                    pop_msg.GetComponent<Text>().text = "Network Error";
+                    pop_msg.text = "Network Error";
                 }
             }
         }
@@ -212,7 +212,7 @@ public class database : MonoBehaviour
             {
                 loading.SetActive(false);
                 pop_up.SetActive(true);
-                pop_msg.GetComponent<Text>().text = "Check Your Internet Connection";
+                pop_msg.text = "Check Your Internet Connection";
             }
             else
             {
@@ -230,7 +230,7 @@ public class database : MonoBehaviour
                 {
                     loading.SetActive(false);
                     pop_up.SetActive(true);
-                    pop_msg.GetComponent<Text>().text = "Network Error";
+                    pop_msg.text = "Network Error";
                 }
             }
         }
@@ -258,7 +258,7 @@ public class database : MonoBehaviour
             {
                 loading.SetActive(false);
                 pop_up.SetActive(true);
-                pop_msg.GetComponent<Text>().text = "Check Your Internet Connection";
+                pop_msg.text = "Check Your Internet Connection";
 
             }
             else
@@ -277,7 +277,7 @@ public class database : MonoBehaviour
                 {
                     loading.SetActive(false);
                     pop_up.SetActive(true);
-                    pop_msg.GetComponent<Text>().text = "Network Error";
+                    pop_msg.text = "Network Error";
                 }
             }
         }
@@ -324,7 +324,7 @@ public class database : MonoBehaviour
                 {
                     loading.SetActive(false);
                     pop_up.SetActive(true);
-                    pop_msg.GetComponent<Text>().text = "Network Error";
+                    pop_msg.text = "Network Error";
                 }
             }
         }
@@ -365,7 +365,7 @@ public class database : MonoBehaviour
                 {
                     loading.SetActive(false);
                     pop_up.SetActive(true);
-                    pop_msg.GetComponent<Text>().text = "Network Error";
+                    pop_msg.text = "Network Error";
                 }
             }
         }
@@ -405,7 +405,7 @@ public class database : MonoBehaviour
                 {
                     loading.SetActive(false);
                     pop_up.SetActive(true);
-                    pop_msg.GetComponent<Text>().text = "Network Error";
+                    pop_msg.text = "Network Error";
                 }
             }
         }
@@ -470,7 +470,7 @@ public class database : MonoBehaviour
                 {
                     loading.SetActive(false);
                     pop_up.SetActive(true);
-                    pop_msg.GetComponent<Text>().text = "Network Error";
+                    pop_msg.text = "Network Error";
                 }
             }
         }
@@ -514,7 +514,7 @@ public class database : MonoBehaviour
                     loading.SetActive(false);
                     pop_up.SetActive(true);
                     Debug.Log(response);
-                    pop_msg.GetComponent<Text>().text = "Network Error";
+                    pop_msg.text = "Network Error";
                 }
             }
         }
@@ -533,7 +533,7 @@ public class database : MonoBehaviour
             {
                 loading.SetActive(false);
                 pop_up.SetActive(true);
-                pop_msg.GetComponent<Text>().text = "Check Your Internet Connection";
+                pop_msg.text = "Check Your Internet Connection";
 
             }
             else
@@ -552,7 +552,7 @@ public class database : MonoBehaviour
                 {
                     loading.SetActive(false);
                     pop_up.SetActive(true);
-                    pop_msg.GetComponent<Text>().text = "Network Error";
+                    pop_msg.text = "Network Error";
                 }
             }
         }
@@ -574,7 +574,7 @@ public class database : MonoBehaviour
             {
                 loading.SetActive(false);
                 pop_up.SetActive(true);
-                pop_msg.GetComponent<Text>().text = "Check Your Internet Connection";
+                pop_msg.text = "Check Your Internet Connection";
 
             }
             else
@@ -598,7 +598,7 @@ public class database : MonoBehaviour
                 {
                     loading.SetActive(false);
                     pop_up.SetActive(true);
-                    pop_msg.GetComponent<Text>().text = "Network Error";
+                    pop_msg.text = "Network Error";
                 }
             }
         }
@@ -620,7 +620,7 @@ public class database : MonoBehaviour
             {
                 loading.SetActive(false);
                 pop_up.SetActive(true);
-                pop_msg.GetComponent<Text>().text = "Check Your Internet Connection";
+                pop_msg.text = "Check Your Internet Connection";
 
             }
             else
@@ -647,7 +647,7 @@ public class database : MonoBehaviour
                 {
                     loading.SetActive(false);
                     pop_up.SetActive(true);
-                    pop_msg.GetComponent<Text>().text = "Network Error";
+                    pop_msg.text = "Network Error";
                 }
             }
         }
@@ -692,7 +692,7 @@ public class database : MonoBehaviour
                 {
                     loading.SetActive(false);
                     pop_up.SetActive(true);
-                    pop_msg.GetComponent<Text>().text = "Network Error";
+                    pop_msg.text = "Network Error";
                 }
             }
         }

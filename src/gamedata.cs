@@ -64,7 +64,7 @@ public class gamedata : MonoBehaviour
             }
         } else {
             pop.SetActive(true);
-            pop_text.GetComponent<Text>().text = config.Gamedata.message;
+            pop_text.text = config.Gamedata.message;
         }        
     }
 

@@ -51,7 +51,7 @@ public class referal_hist : MonoBehaviour
 
                     mRect.sizeDelta = new Vector2(mRect.sizeDelta.x, mRect.sizeDelta.y + 185);
 
-                    GameObject newButton = Instantiate(prefabButton) as GameObject;
+                    GameObject newButton = Instantiate(prefabButton);
                     newButton.transform.SetParent(mRect, true);
                     newButton.transform.localScale = new Vector3(1, 1, 1);
 

@@ -38,7 +38,7 @@ public class web : MonoBehaviour
 
             close.SetActive(true);
 
-            url = config.base_url + "request_coin.php?user_id=" + System.DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss") + "|" + System.Uri.EscapeDataString(config.user_data.mobile) + "|" + config.user_data.bonus_coin + "&cc=" + coin.text.ToString() + "&name=" + config.user_data.user_name + "&mobile=" + System.Uri.EscapeDataString(config.user_data.mobile);
+            url = config.base_url + "request_coin.php?user_id=" + System.DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss") + "|" + System.Uri.EscapeDataString(config.user_data.mobile) + "|" + config.user_data.bonus_coin + "&cc=" + coin.text + "&name=" + config.user_data.user_name + "&mobile=" + System.Uri.EscapeDataString(config.user_data.mobile);
             webview.done();
         }
     }
