@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// name_list object
 public class name_list : MonoBehaviour
 {
 	public static string[] nam_listt;

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
-// otp object
 public class otp : MonoBehaviour
 {
 	public static int opt;
@@ -31,7 +30,6 @@ public class otp : MonoBehaviour
 	public InputField new_password;
 	public InputField confirm_password;
 
-	// Database Component
 	private database Database;
 
 	private void Awake()
@@ -60,7 +58,6 @@ public class otp : MonoBehaviour
 		{
 			url = "203.0.113.10/domestic/sendsms/bulksms.php?username=SMS_USERNAME&password=SMS_PASSWORD&type=TEXT&sender=SENDER_ID&mobile=" + Uri.EscapeDataString(mobile.text) + "&message=Candy+Club+One+Time+Password(OTP)+is-" + opt + "+Dont%27t+share+Your+to+anyone.";
 
-			// Implemented Database Call
 			database.scene = "reset_password";
 			StartCoroutine(Database.otp_chk1(config.Otp_url1, mobile.text, data1));
 		}
@@ -71,13 +68,11 @@ public class otp : MonoBehaviour
 	{
 		if (config.serverRespose.valid == "0")
 		{
-			// Client Side Validation Error Msg
 			pop.SetActive(true);
 			pop_text.text = config.serverRespose.message;
 		}
 		else
 		{
-			// Implemented Database Call
 			database.scene = "reset_password";
 			StartCoroutine(Database.sendOtp(url, data3));
 		}
@@ -120,7 +115,6 @@ public class otp : MonoBehaviour
 		}
 		else if (new_password.text == confirm_password.text)
 		{
-			// Implemented Database Call
 			database.scene = "reset_password";
 			StartCoroutine(Database.otp_chk2(config.Otp_url2, mobile.text, new_password.text, data2));
 		}

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
-// result object
 public class result : MonoBehaviour
 {
 	[SerializeField]
@@ -31,7 +30,6 @@ public class result : MonoBehaviour
 	private long BotScore;
 	private string ret;
 
-	// Database Component
 	private database Database;
 
 	private void Awake()
@@ -73,7 +71,6 @@ public class result : MonoBehaviour
 			Status = 0;
 		}
 
-		// Implemented Database Call
 		database.scene = "result";
 		if (GameplayData.GameType == "Prize")
 		{
@@ -92,13 +89,11 @@ public class result : MonoBehaviour
 	{
 		if (config.serverRespose.valid == "0")
 		{
-			// Client Side Validation Error Msg
 			pop.SetActive(true);
 			pop_text.text = config.serverRespose.message;
 		}
 		else
 		{
-			// Implemented Database Call
 			StartCoroutine(Database.net_CoinUpdate(config.CoinUpdate_Url, BonusCoin, WinSpecialCoin, data1));
 		}
 	}
@@ -112,13 +107,11 @@ public class result : MonoBehaviour
 			config.user_data.bonus_coin = BonusCoin.ToString();
 			if (MapLoader.score > BotScore)
 			{
-				// Implemented Database Call
 				StartCoroutine(Database.net_HoldCoinUpdate(config.HOLD_COIN_UPDATE_URL, int.Parse(WinAmount.text), data2));
 			}
 		}
 		else
 		{
-			// Client Side Validation Error Msg
 			pop.SetActive(true);
 			pop_text.text = config.serverRespose.message;
 		}

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-// setting object
 public class setting : MonoBehaviour
 {
 	public GameObject setting_pop;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// setting_sound object
 public class setting_sound : MonoBehaviour
 {
 	public GameObject on_music;

@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 
-// share object
 public class share : MonoBehaviour
 {
 	private bool isFocus;

@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 
-// sound object
 public class sound : MonoBehaviour
 {
 	public static bool sound_b;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
-// user object
 public class user : MonoBehaviour
 {
 	public Text id;
@@ -17,7 +16,6 @@ public class user : MonoBehaviour
 	public Text pop_text;
 	private string ret;
 
-	// Database Component
 	private database Database;
 
 	private void Awake()
@@ -69,7 +67,6 @@ public class user : MonoBehaviour
 		}
 		else
 		{
-			// Implemented Database Call
 			database.scene = "user";
 			StartCoroutine(Database.User(config.User_Url, UserName.text, email.text, mobile.text, data));
 		}

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// version_update object
 public class version_update : MonoBehaviour
 {
 	public Text msg;
@@ -9,7 +8,6 @@ public class version_update : MonoBehaviour
 	public static string url = config.base_url + "versiondata.php";
 	private string response;
 
-	// Database Component
 	private database Database;
 
 	private int version;
@@ -24,7 +22,6 @@ public class version_update : MonoBehaviour
 		pop.SetActive(false);
 		version = int.Parse(Application.version);
 		
-		// Implemented Database Call
 		StartCoroutine(Database.Version_Update(config.Version_Url, data));
 	}
 
