@@ -8,7 +8,6 @@ public class help_login : MonoBehaviour
     public Text pop_text;
     [SerializeField]
     public InputField msg;
-    string ret;
     private database Database;
     void Awake()
     {

@@ -20,11 +20,6 @@ public class otp : MonoBehaviour
 	public GameObject submit;
 	public GameObject chng_btn;
 	public Text pop_text;
-	private string ret;
-	private string ret1;
-	private string key;
-	private string senderID;
-	private string ret2;
 	public InputField mobile;
 	public InputField otp_input;
 	public InputField new_password;

@@ -6,7 +6,6 @@ public class referal_hist : MonoBehaviour
 {
     public GameObject prefabButton;
     public RectTransform mRect;
-    private string response;
 
 
     [SerializeField]

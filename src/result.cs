@@ -28,7 +28,6 @@ public class result : MonoBehaviour
 	private int BetValue;
 	private int GameTime;
 	private long BotScore;
-	private string ret;
 
 	private database Database;
 

@@ -13,7 +13,6 @@ public class sign_up : MonoBehaviour
 
     bool sign_up_complete;
 
-    string AgentIDTxt;
    
 
     database Database;

@@ -9,9 +9,7 @@ public class test : MonoBehaviour
     public static string Mode;
     public GameObject pop, VsPreFab;
     public Text popText;
-    private int coin, win_coin;
     public static int remain_bonus_coin, remain_special_coin;
-    private string ret;
 
     private database Database;
     private vs_details Vs_Details;

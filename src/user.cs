@@ -14,7 +14,6 @@ public class user : MonoBehaviour
 	private InputField mobile;
 	public GameObject pop;
 	public Text pop_text;
-	private string ret;
 
 	private database Database;
 

@@ -6,7 +6,6 @@ public class version_update : MonoBehaviour
 	public Text msg;
 	public GameObject pop;
 	public static string url = config.base_url + "versiondata.php";
-	private string response;
 
 	private database Database;
 
