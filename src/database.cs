@@ -113,13 +113,13 @@ public class database : MonoBehaviour
     }
 
     /*Params = user_id,BonusCoin*/
-    public IEnumerator net_CoinUpdate(string url, int BoinusCoin, int SpecialCoin, System.Action Dolast)
+    public IEnumerator net_CoinUpdate(string url, int BonusCoin, int SpecialCoin, System.Action Dolast)
     {
         loading.SetActive(true);
 
         WWWForm form = new WWWForm();
         form.AddField("user_id", config.user_data.user_id);
-        form.AddField("BonusCoin", BoinusCoin);
+        form.AddField("BonusCoin", BonusCoin);
         form.AddField("SpecialCoin", SpecialCoin);
 
         using (UnityWebRequest www = UnityWebRequest.Post(url, form))
@@ -283,19 +283,19 @@ public class database : MonoBehaviour
         }
     }
 
-    public IEnumerator net_Withdraw(string url, string out_2_3, string coin, string out_2_1, string out_2_4, string out_2_2, string out_1, System.Action Dolast)
+    public IEnumerator net_Withdraw(string url, string wx_name, string coin, string wx_no, string wx_b_name, string wx_ic_code, string wx_tm_no, System.Action Dolast)
     {
         loading.SetActive(true);
 
         WWWForm form = new WWWForm();
-        form.AddField("wx_name", out_2_3);
+        form.AddField("wx_name", wx_name);
         form.AddField("user_id", config.user_data.user_id);
         form.AddField("previous_wx_value", config.user_data.special_coin);
         form.AddField("wx_value", coin);
-        form.AddField("wx_no", out_2_1);
-        form.AddField("wx_b_name", out_2_4);
-        form.AddField("wx_ic_code", out_2_2);
-        form.AddField("wx_tm_no", out_1);
+        form.AddField("wx_no", wx_no);
+        form.AddField("wx_b_name", wx_b_name);
+        form.AddField("wx_ic_code", wx_ic_code);
+        form.AddField("wx_tm_no", wx_tm_no);
 
         using (UnityWebRequest www = UnityWebRequest.Post(url, form))
         {
