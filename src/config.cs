@@ -5,24 +5,24 @@ public class config : MonoBehaviour
     
     public static string base_url = "https://game-server.example/candy/game/data/";
 
-    public static string Login_Url = base_url + ("login.php");
-    public static string CoinDetails_Url = base_url + ("coindetails.php");
-    public static string CoinUpdate_Url = base_url + ("coin_update.php");
-    public static string Withdraw_Url = base_url + ("withdraw.php");
-    public static string Help_Url = base_url + ("msg_feedback.php");
-    public static string Otp_url1 = base_url + ("mobile_number.php");
-    public static string Otp_url2 = base_url + ("mobile_number_update.php");
-    public static string Signup_Url = base_url + ("sign_up.php");
-    public static string Gamedata_Url = base_url + ("dynamicdata.php");
-    public static string History_Url = base_url + ("game_history2.php");
-    public static string PurchaseHist_Url = base_url + ("purchase_history.php");
-    public static string WithdrawHist_url = base_url + ("withdrawal_history.php");
-    public static string ReferHist_Url = base_url + ("refer_history.php");
-    public static string User_Url = base_url + ("update_user.php");
-    public static string GameHisUpdateURL = base_url + ("gamehisupdate.php");
-    public static string Version_Url = base_url + ("versiondata.php");
-    public static string GAME_DATA_URL = base_url + ("game_result.php");
-    public static string HOLD_COIN_UPDATE_URL = base_url + ("hold_coin_update.php");
+    public static string Login_Url = base_url + "login.php";
+    public static string CoinDetails_Url = base_url + "coindetails.php";
+    public static string CoinUpdate_Url = base_url + "coin_update.php";
+    public static string Withdraw_Url = base_url + "withdraw.php";
+    public static string Help_Url = base_url + "msg_feedback.php";
+    public static string Otp_url1 = base_url + "mobile_number.php";
+    public static string Otp_url2 = base_url + "mobile_number_update.php";
+    public static string Signup_Url = base_url + "sign_up.php";
+    public static string Gamedata_Url = base_url + "dynamicdata.php";
+    public static string History_Url = base_url + "game_history2.php";
+    public static string PurchaseHist_Url = base_url + "purchase_history.php";
+    public static string WithdrawHist_url = base_url + "withdrawal_history.php";
+    public static string ReferHist_Url = base_url + "refer_history.php";
+    public static string User_Url = base_url + "update_user.php";
+    public static string GameHisUpdateURL = base_url + "gamehisupdate.php";
+    public static string Version_Url = base_url + "versiondata.php";
+    public static string GAME_DATA_URL = base_url + "game_result.php";
+    public static string HOLD_COIN_UPDATE_URL = base_url + "hold_coin_update.php";
     
 
    

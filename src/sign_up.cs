@@ -58,7 +58,7 @@ public class sign_up : MonoBehaviour
         {
             if (password.text == confirm_password.text)
             {
-                database.scene=("sign_up");
+                database.scene = "sign_up";
                 StartCoroutine(Database.sign_up(config.Signup_Url, nametxt.text, mobile.text, password.text, email.text,refer_code.text, data));
             }
             else
